@@ -245,6 +245,7 @@ namespace EraseCalculator
                 try
                 {
                     myArray[i] = System.Convert.ToDouble(arrayTextBox.Text);
+                    i++;
                 }
                 catch
                 {
@@ -261,7 +262,6 @@ namespace EraseCalculator
                 }
 
                 ToScreen(myArray);
-                i++;
             }
             arrayTextBox.Text = "";
         }
