@@ -139,6 +139,8 @@ namespace EraseCalculator.Tests
             Assert.True(Press(',').Handled);
             Assert.False(Press('\b').Handled);
             Assert.False(Press(',').Handled);
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            Assert.Equal('.', Press('.').KeyChar);
         }
 
         [Fact]
@@ -149,6 +151,9 @@ namespace EraseCalculator.Tests
             Assert.Equal("Вы ввели некорректные данные", ReadMessage(() => Add(",")));
             Add("300");
             Assert.Equal("[1] 500" + NL + "[2] 300" + NL, Find("arrayListTextBox").Text);
+            Add(Enumerable.Repeat("1", 38).ToArray());
+            Assert.Equal("Вы ввели некорректные данные", ReadMessage(() => Add("2")));
+            Assert.EndsWith("[40] 1" + NL, Find("arrayListTextBox").Text);
         }
 
         [Fact]
@@ -180,6 +185,15 @@ namespace EraseCalculator.Tests
             Add("300", "700", "400");
             Click("resultButton");
             Assert.Equal("[CD 1]-> 700" + NL + "[CD 2]-> 400  300" + NL, Find("resultTextBox").Text);
+        }
+
+        [Fact]
+        public void LayOut_ClosesTheMediumAtTheEndOfAFullList()
+        {
+            Choose(1);
+            Add(Enumerable.Repeat("400", 40).ToArray());
+            Click("resultButton");
+            Assert.Equal(string.Concat(Enumerable.Range(1, 40).Select(n => "[CD " + n + "]-> 400  " + NL)), Find("resultTextBox").Text);
         }
 
         [Fact]

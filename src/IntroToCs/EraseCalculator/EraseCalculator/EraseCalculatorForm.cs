@@ -252,12 +252,14 @@ namespace EraseCalculator
                     if (enRuButton.Text == "En")
                     {
                         MessageBox.Show("Вы ввели некорректные данные");
-                        myArray[i] = 0;
+                        if (i < myArray.Length)
+                            myArray[i] = 0;
                     }
                     else
                     {
                         MessageBox.Show("You have entered illegal data");
-                        myArray[i] = 0;
+                        if (i < myArray.Length)
+                            myArray[i] = 0;
                     }
                 }
 
@@ -370,12 +372,6 @@ namespace EraseCalculator
                         }
                         else if (filled + primArray[error] > erase_type)
                         {
-                            if (error >= primArray.Length)
-                            {
-                                resultTextBox.Text += System.Environment.NewLine;
-                                error = 0;
-                            }
-
                             if (primArray[error] > erase_type)
                             {
                                 if (enRuButton.Text == "En")
@@ -406,6 +402,12 @@ namespace EraseCalculator
                                 primArray[error] = 0;
                             }
                             error++;
+
+                            if (error >= primArray.Length)
+                            {
+                                resultTextBox.Text += System.Environment.NewLine;
+                                error = 0;
+                            }
                         }
                         else if (filled + primArray[error] < erase_type)
                         {
@@ -450,8 +452,8 @@ namespace EraseCalculator
         {   
             if (!char.IsDigit(e.KeyChar))
             {
-                if (e.KeyChar == '.')
-                    e.KeyChar = ',';
+                if (e.KeyChar == '.' || e.KeyChar == ',')
+                    e.KeyChar = System.Globalization.NumberFormatInfo.CurrentInfo.NumberDecimalSeparator[0];
 
                 if (e.KeyChar == '.' || e.KeyChar == ',') 
                 { 
