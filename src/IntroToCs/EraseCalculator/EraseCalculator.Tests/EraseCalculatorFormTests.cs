@@ -89,7 +89,7 @@ namespace EraseCalculator.Tests
         {
             Assert.Equal("DWC Disk Write Calculator v1.0", form.Text);
             Assert.Equal(13, form.Controls.Count);
-            Assert.Equal(new Size(16, 16), ((Button)Find("button2")).Image.Size);
+            Assert.Equal(new Size(16, 16), ((Button)Find("aboutButton")).Image.Size);
             Assert.Equal(new Size(16, 16), form.Icon.Size);
         }
 
@@ -213,7 +213,7 @@ namespace EraseCalculator.Tests
         [Fact]
         public void About_ShowsTheMessageAboutTheProgram()
         {
-            Assert.Contains("Программа DWC Disk Write Calculator", ReadMessage(() => Click("button2")));
+            Assert.Contains("Программа DWC Disk Write Calculator", ReadMessage(() => Click("aboutButton")));
         }
     }
 }

@@ -19,7 +19,7 @@ namespace EraseCalculator
         private System.Windows.Forms.Label rightWindowLabel;
         private System.Windows.Forms.Label minusLabel;
         private System.Windows.Forms.Button enRuButton;
-        private Button button2;
+        private Button aboutButton;
         private System.ComponentModel.IContainer components = null;
 
         protected override void Dispose(bool disposing)
@@ -52,7 +52,7 @@ namespace EraseCalculator
             this.rightWindowLabel = new System.Windows.Forms.Label();
             this.minusLabel = new System.Windows.Forms.Label();
             this.enRuButton = new System.Windows.Forms.Button();
-            this.button2 = new System.Windows.Forms.Button();
+            this.aboutButton = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // CDSizeComboBox
@@ -68,7 +68,7 @@ namespace EraseCalculator
             this.CDSizeComboBox.Name = "CDSizeComboBox";
             this.CDSizeComboBox.Size = new System.Drawing.Size(155, 21);
             this.CDSizeComboBox.TabIndex = 0;
-            this.CDSizeComboBox.SelectedIndexChanged += new System.EventHandler(this.comboBox1_SelectedIndexChanged);
+            this.CDSizeComboBox.SelectedIndexChanged += new System.EventHandler(this.CDSizeComboBox_SelectedIndexChanged);
             // 
             // CDTypeLabel
             // 
@@ -98,7 +98,7 @@ namespace EraseCalculator
             this.arrayButton.TabIndex = 2;
             this.arrayButton.Text = "Ввести размер файла";
             this.arrayButton.UseVisualStyleBackColor = true;
-            this.arrayButton.Click += new System.EventHandler(this.arrayButton_Click_1);
+            this.arrayButton.Click += new System.EventHandler(this.arrayButton_Click);
             // 
             // arrayListTextBox
             // 
@@ -131,7 +131,7 @@ namespace EraseCalculator
             this.resultButton.TabIndex = 3;
             this.resultButton.Text = "Начать";
             this.resultButton.UseVisualStyleBackColor = false;
-            this.resultButton.Click += new System.EventHandler(this.button2_Click);
+            this.resultButton.Click += new System.EventHandler(this.resultButton_Click);
             // 
             // arrayMinusButton
             // 
@@ -184,23 +184,23 @@ namespace EraseCalculator
             this.enRuButton.UseVisualStyleBackColor = false;
             this.enRuButton.Click += new System.EventHandler(this.enRuButton_Click);
             // 
-            // button2
+            // aboutButton
             // 
-            this.button2.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.button2.Image = ((System.Drawing.Image)(resources.GetObject("button2.Image")));
-            this.button2.Location = new System.Drawing.Point(364, 352);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(26, 22);
-            this.button2.TabIndex = 12;
-            this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new System.EventHandler(this.button2_Click_1);
+            this.aboutButton.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.aboutButton.Image = ((System.Drawing.Image)(resources.GetObject("aboutButton.Image")));
+            this.aboutButton.Location = new System.Drawing.Point(364, 352);
+            this.aboutButton.Name = "aboutButton";
+            this.aboutButton.Size = new System.Drawing.Size(26, 22);
+            this.aboutButton.TabIndex = 12;
+            this.aboutButton.UseVisualStyleBackColor = true;
+            this.aboutButton.Click += new System.EventHandler(this.aboutButton_Click);
             // 
             // EraseCalculatorForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(429, 377);
-            this.Controls.Add(this.button2);
+            this.Controls.Add(this.aboutButton);
             this.Controls.Add(this.enRuButton);
             this.Controls.Add(this.minusLabel);
             this.Controls.Add(this.rightWindowLabel);
@@ -237,7 +237,7 @@ namespace EraseCalculator
             InitializeComponent();
         }
 
-        private void arrayButton_Click_1(object sender, System.EventArgs e)
+        private void arrayButton_Click(object sender, System.EventArgs e)
         {
             dotCheck = false;
             if (arrayTextBox.Text != "" && arrayTextBox.Text != "0" && CDSizeComboBox.Text != "")
@@ -268,7 +268,7 @@ namespace EraseCalculator
             arrayTextBox.Text = "";
         }
 
-        private void comboBox1_SelectedIndexChanged(object sender, System.EventArgs e)
+        private void CDSizeComboBox_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             if (CDSizeComboBox.SelectedIndex == 0)
             {
@@ -286,9 +286,9 @@ namespace EraseCalculator
             {
                 erase_type = 8750;
             }
-        } // comboBox1_SelectedIndexChanged()
+        } // CDSizeComboBox_SelectedIndexChanged()
 
-        private void button2_Click(object sender, System.EventArgs e)
+        private void resultButton_Click(object sender, System.EventArgs e)
         {
             myArray.CopyTo(primArray, 0);
             resultTextBox.Text = "";
@@ -429,7 +429,7 @@ namespace EraseCalculator
                     }
                 }
             }
-        } // button2_Click()
+        } // resultButton_Click()
 
         private static bool MaxValue(double[] intArray)
         {
@@ -515,7 +515,7 @@ namespace EraseCalculator
             }
         }
 
-        private void button2_Click_1(object sender, System.EventArgs e)
+        private void aboutButton_Click(object sender, System.EventArgs e)
         {
             MessageBox.Show("              Программа DWC Disk Write Calculator предназначена для расчета \r\nоптимального размещения групп файлов разного размера на различных носителях.\r\n\r\n                   Разработчик Иван Петров. developer@mail.example. 2010");
         }
