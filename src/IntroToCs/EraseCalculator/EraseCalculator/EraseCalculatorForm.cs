@@ -312,118 +312,118 @@ namespace EraseCalculator
                     }
                 }
             }
-            int error = 0;
-            int ErrorIndex = 0;
+            int position = 0;
+            int mediumNumber = 0;
 
-            while (MaxValue(primArray))
+            while (HasSizes(primArray))
             { 
                 if (erase_type == 1.45)
                 { 
-                    resultTextBox.Text += "[Floppy " + (++ErrorIndex) + "]-> ";
+                    resultTextBox.Text += "[Floppy " + (++mediumNumber) + "]-> ";
                 }
                 else if (erase_type == 700)
                 { 
-                    resultTextBox.Text += "[CD " + (++ErrorIndex) + "]-> ";
+                    resultTextBox.Text += "[CD " + (++mediumNumber) + "]-> ";
                 }
                 else if (erase_type == 4370)
                 { 
-                    resultTextBox.Text += "[DVD " + (++ErrorIndex) + "]-> ";
+                    resultTextBox.Text += "[DVD " + (++mediumNumber) + "]-> ";
                 }
                 else if (erase_type == 8750)
                 { 
-                    resultTextBox.Text += "[DL DVD " + (++ErrorIndex) + "]-> ";
+                    resultTextBox.Text += "[DL DVD " + (++mediumNumber) + "]-> ";
                 }
                     
-                if (primArray[error] > erase_type)
+                if (primArray[position] > erase_type)
                 {
                     if (enRuButton.Text == "En")
                     {
-                        resultTextBox.Text += "Недостаточно места для: " + System.Convert.ToString(primArray[error]) + System.Environment.NewLine;
+                        resultTextBox.Text += "Недостаточно места для: " + System.Convert.ToString(primArray[position]) + System.Environment.NewLine;
                     }
                     else
                     {
-                        resultTextBox.Text += "Not enough space for: " + System.Convert.ToString(primArray[error]) + System.Environment.NewLine;
+                        resultTextBox.Text += "Not enough space for: " + System.Convert.ToString(primArray[position]) + System.Environment.NewLine;
                     }
-                    primArray[error] = 0;
+                    primArray[position] = 0;
                 }
-                else if (primArray[error] == erase_type)
+                else if (primArray[position] == erase_type)
                 {
-                    resultTextBox.Text += System.Convert.ToString(primArray[error]) + System.Environment.NewLine;
-                    primArray[error] = 0;
+                    resultTextBox.Text += System.Convert.ToString(primArray[position]) + System.Environment.NewLine;
+                    primArray[position] = 0;
                 }
-                else if (primArray[error] < erase_type)
+                else if (primArray[position] < erase_type)
                 {
-                    double filled = primArray[error];
+                    double filled = primArray[position];
 
-                    if (primArray[error] != 0)
-                        resultTextBox.Text += System.Convert.ToString(primArray[error]) + "  ";
+                    if (primArray[position] != 0)
+                        resultTextBox.Text += System.Convert.ToString(primArray[position]) + "  ";
 
-                    primArray[error] = 0;
-                    error++;
+                    primArray[position] = 0;
+                    position++;
 
-                    while (error <= primArray.Length && error != 0)
+                    while (position <= primArray.Length && position != 0)
                     {
-                        if (filled + primArray[error] == erase_type)
+                        if (filled + primArray[position] == erase_type)
                         {
-                            resultTextBox.Text += System.Convert.ToString(primArray[error]) + System.Environment.NewLine;
-                            primArray[error] = 0;
-                            error = 0;
+                            resultTextBox.Text += System.Convert.ToString(primArray[position]) + System.Environment.NewLine;
+                            primArray[position] = 0;
+                            position = 0;
                             break;
                         }
-                        else if (filled + primArray[error] > erase_type)
+                        else if (filled + primArray[position] > erase_type)
                         {
-                            if (primArray[error] > erase_type)
+                            if (primArray[position] > erase_type)
                             {
                                 if (enRuButton.Text == "En")
                                 {
-                                    resultTextBox.Text += "Недостаточно места для: " + System.Convert.ToString(primArray[error]) + System.Environment.NewLine;
+                                    resultTextBox.Text += "Недостаточно места для: " + System.Convert.ToString(primArray[position]) + System.Environment.NewLine;
                                 }
                                 else
                                 {
-                                    resultTextBox.Text += "Not enough space for: " + System.Convert.ToString(primArray[error]) + System.Environment.NewLine;
+                                    resultTextBox.Text += "Not enough space for: " + System.Convert.ToString(primArray[position]) + System.Environment.NewLine;
                                 }
 
                                 if (erase_type == 1.45)
                                 { 
-                                    resultTextBox.Text += "[Floppy " + (++ErrorIndex) + "]-> ";
+                                    resultTextBox.Text += "[Floppy " + (++mediumNumber) + "]-> ";
                                 }
                                 else if (erase_type == 700)
                                 { 
-                                    resultTextBox.Text += "[CD " + (++ErrorIndex) + "]-> ";
+                                    resultTextBox.Text += "[CD " + (++mediumNumber) + "]-> ";
                                 }
                                 else if (erase_type == 4370)
                                 { 
-                                    resultTextBox.Text += "[DVD " + (++ErrorIndex) + "]-> ";
+                                    resultTextBox.Text += "[DVD " + (++mediumNumber) + "]-> ";
                                 }
                                 else if (erase_type == 8750)
                                 { 
-                                    resultTextBox.Text += "[DL DVD " + (++ErrorIndex) + "]-> ";
+                                    resultTextBox.Text += "[DL DVD " + (++mediumNumber) + "]-> ";
                                 }
-                                primArray[error] = 0;
+                                primArray[position] = 0;
                             }
-                            error++;
+                            position++;
 
-                            if (error >= primArray.Length)
+                            if (position >= primArray.Length)
                             {
                                 resultTextBox.Text += System.Environment.NewLine;
-                                error = 0;
+                                position = 0;
                             }
                         }
-                        else if (filled + primArray[error] < erase_type)
+                        else if (filled + primArray[position] < erase_type)
                         {
-                            if (primArray[error] != 0)
+                            if (primArray[position] != 0)
                             {
-                                resultTextBox.Text += System.Convert.ToString(primArray[error]) + "  ";
+                                resultTextBox.Text += System.Convert.ToString(primArray[position]) + "  ";
                             }
 
-                            filled = filled + primArray[error];
-                            primArray[error] = 0;
-                            error++;
+                            filled = filled + primArray[position];
+                            primArray[position] = 0;
+                            position++;
 
-                            if (error >= primArray.Length)
+                            if (position >= primArray.Length)
                             {
                                 resultTextBox.Text += System.Environment.NewLine;
-                                error = 0;
+                                position = 0;
                             }
                         }
                     }
@@ -431,12 +431,12 @@ namespace EraseCalculator
             }
         } // resultButton_Click()
 
-        private static bool MaxValue(double[] intArray)
+        private static bool HasSizes(double[] sizes)
         {
             double ArraySumm = 0;
-            for (int i = 0; i < intArray.Length; i++)
+            for (int i = 0; i < sizes.Length; i++)
             {
-                ArraySumm = ArraySumm + intArray[i];
+                ArraySumm = ArraySumm + sizes[i];
             }
 
             if (ArraySumm == 0)
@@ -520,17 +520,17 @@ namespace EraseCalculator
             MessageBox.Show("              Программа DWC Disk Write Calculator предназначена для расчета \r\nоптимального размещения групп файлов разного размера на различных носителях.\r\n\r\n                   Разработчик Иван Петров. developer@mail.example. 2010");
         }
 
-        public void ToScreen(double[] intArray)
+        public void ToScreen(double[] sizes)
         {
             arrayListTextBox.Text = "";
 
-            for (int i = 0; i < intArray.Length; i++)
+            for (int i = 0; i < sizes.Length; i++)
             { 
-                if (intArray[i] == 0)
+                if (sizes[i] == 0)
                     break;
 
                 arrayListTextBox.Text = arrayListTextBox.Text + "[" + System.Convert.ToString(i+1) + "] ";
-                arrayListTextBox.Text = arrayListTextBox.Text + System.Convert.ToString(intArray[i]) + System.Environment.NewLine;
+                arrayListTextBox.Text = arrayListTextBox.Text + System.Convert.ToString(sizes[i]) + System.Environment.NewLine;
             }
         }
     }
