@@ -228,7 +228,7 @@ namespace EraseCalculator
 
         private double[] primArray = new double[40];
         private double[] myArray = new double[40];
-        private int i = 0;
+        private int count = 0;
         double erase_type = 0;
 
 
@@ -244,22 +244,22 @@ namespace EraseCalculator
             {
                 try
                 {
-                    myArray[i] = System.Convert.ToDouble(arrayTextBox.Text);
-                    i++;
+                    myArray[count] = System.Convert.ToDouble(arrayTextBox.Text);
+                    count++;
                 }
                 catch
                 {
                     if (enRuButton.Text == "En")
                     {
                         MessageBox.Show("Вы ввели некорректные данные");
-                        if (i < myArray.Length)
-                            myArray[i] = 0;
+                        if (count < myArray.Length)
+                            myArray[count] = 0;
                     }
                     else
                     {
                         MessageBox.Show("You have entered illegal data");
-                        if (i < myArray.Length)
-                            myArray[i] = 0;
+                        if (count < myArray.Length)
+                            myArray[count] = 0;
                     }
                 }
 
@@ -479,10 +479,10 @@ namespace EraseCalculator
 
         private void arrayMinusButton_Click(object sender, System.EventArgs e)
         {
-            if (i > 0)
+            if (count > 0)
             {
-                i--;
-                myArray[i] = 0;
+                count--;
+                myArray[count] = 0;
                 ToScreen(myArray);
             }
         }
