@@ -462,17 +462,17 @@ namespace EraseCalculator
                     dotCheck = true;
                 }
 
-                if (e.KeyChar == Convert.ToChar(8)) 
+                if (e.KeyChar == (char)Keys.Back) 
                 {
                     dotCheck = false; 
                 }
 
-                if (e.KeyChar == Convert.ToChar(13))
+                if (e.KeyChar == (char)Keys.Enter)
                 { 
                     arrayButton.PerformClick(); 
                 }
 
-                if (e.KeyChar != '.' && e.KeyChar != ',' && e.KeyChar != Convert.ToChar(8) && e.KeyChar != Convert.ToChar(13)) 
+                if (e.KeyChar != '.' && e.KeyChar != ',' && e.KeyChar != (char)Keys.Back && e.KeyChar != (char)Keys.Enter) 
                     e.Handled = true;
             }
         } // arrayTextBox_KeyPress()
